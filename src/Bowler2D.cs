@@ -1,7 +1,7 @@
 using UnityEngine;
 public class Bowler2D : Player2D{
     public Transform armTransform;
-    public Ball ball;
+    public Ball2D ball;
     public float spinAmount;
     public float randomBounceTorque = 2f;
     public float bounceForce = 10f;
