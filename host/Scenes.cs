@@ -221,12 +221,15 @@ public static class Scenes
         Collider rootCollider = root.Add<Collider>();
         CharacterUpright upright = root.Add<CharacterUpright>();
         T player = root.Add<T>();
+        player.playerNum = x < 0 ? 0 : 1;
         player.uniformRenderers = new[] { Wear(root, Mat("uniform")) };
 
         GameObject upperArm = Make("Upper Arm", root.transform, 0, 0.8f);
         ConfigurableJoint upperArmJoint = upperArm.Add<ConfigurableJoint>();
+        upperArmJoint.angularXDrive = new JointDrive { positionSpring = 150 };
         GameObject foreArm = Make("Fore Arm", upperArm.transform, 0, 0.5f);
         ConfigurableJoint foreArmJoint = foreArm.Add<ConfigurableJoint>();
+        foreArmJoint.angularXDrive = new JointDrive { positionSpring = 240 };
         foreArm.Add<Collider>();
         CharacterMaintainHeight maintainHeight = foreArm.Add<CharacterMaintainHeight>();
         player.arms = new[] { upperArm.Add<Rigidbody>(), foreArm.Add<Rigidbody>() };
