@@ -58,3 +58,10 @@ static class Play
         Scenes.Run(1 / 60f);
     }
 }
+
+/// <summary>Moves its object by step each physics step, as the engine's bodies would move.</summary>
+class Mover : MonoBehaviour
+{
+    public Vector3 step;
+    void FixedUpdate() => transform.position += step;
+}
