@@ -51,10 +51,11 @@ static class Play
         return game.ball;
     }
 
-    /// <summary>Moves the ball to (x, y) and runs a frame, so it is judged there.</summary>
+    /// <summary>Moves the ball to (x, y), still rising, and runs a frame, so it is judged there.</summary>
     public static void MoveTo(Ball ball, float x, float y)
     {
         ball.transform.position = new Vector3(x, y, 0);
+        ball.gameObject.AddComponent<Mover>().step = new Vector3(0, 0.001f, 0);
         Scenes.Run(1 / 60f);
     }
 }
