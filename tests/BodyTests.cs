@@ -48,6 +48,20 @@ public class BodyTests
     }
 
     [Theory]
+    [InlineData(14, false)]
+    [InlineData(9, true)]
+    public void AFallingUpsideDownBodyIsPushedUprightOnlyWhenTheHelperAlwaysApplies(int mode, bool pushed)
+    {
+        Batsman batsman = Play.Match(mode).batsman;
+        batsman.tryStayUpright = false;
+        batsman.transform.eulerAngles = new Vector3(0, 0, 120);
+        batsman.rigidbody.velocity = new Vector3(0, -1, 0);
+        batsman.rigidbody.angularVelocity = Vector3.zero;
+        Scenes.Run(0.1f);
+        Assert.Equal(pushed, batsman.rigidbody.angularVelocity.z != 0);
+    }
+
+    [Theory]
     [InlineData(12, 20)]
     [InlineData(9, 0)]
     public void OnlyAFastBallPushesABodyPart(float speed, float push)
