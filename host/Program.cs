@@ -14,7 +14,7 @@ while (!World.quitRequested && (line = Console.ReadLine()) != null)
     var keys = new List<KeyCode>();
     string bad = null;
     foreach (string word in words[..^1])
-        if (Enum.TryParse(word, out KeyCode key) && !char.IsDigit(word[0]) && word != "None") keys.Add(key);
+        if (Enum.TryParse(word, out KeyCode key) && !char.IsDigit(word[0])) keys.Add(key);
         else bad ??= word;
     if (!float.TryParse(words[^1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) bad ??= words[^1];
     if (bad != null)
