@@ -2,7 +2,6 @@
 // Buckingham) from code, with the real scripts of src/ and placeholder art, and runs frames.
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Audio;
 
 public static class Scenes
 {
@@ -43,8 +42,6 @@ public static class Scenes
         return go;
     }
 
-    static T Add<T>(this GameObject go) where T : Component => go.AddComponent<T>();
-
     static AudioClip[] Clips(string name, int count) =>
         Enumerable.Range(0, count).Select(i => AudioClip.Create(name + i, 4410, 1, 44100, false)).ToArray();
 
@@ -52,14 +49,14 @@ public static class Scenes
 
     static Renderer Wear(GameObject go, Material material)
     {
-        Renderer renderer = go.Add<Renderer>();
+        Renderer renderer = go.AddComponent<Renderer>();
         renderer.sharedMaterial = material;
         return renderer;
     }
 
     static TextMesh Text(string text, float x, float y)
     {
-        TextMesh mesh = Make(text, null, x, y).Add<TextMesh>();
+        TextMesh mesh = Make(text, null, x, y).AddComponent<TextMesh>();
         mesh.text = text;
         return mesh;
     }
@@ -70,15 +67,15 @@ public static class Scenes
     {
         GameObject main = Make("Main Camera", null, 0, 0, "MainCamera");
         main.transform.position = new Vector3(0, 0, -10);
-        main.Add<Camera>();
-        main.Add<MainCamera>();
-        if (game) main.Add<AmplifyColorEffect>();
-        Camera background = Make("Background Camera").Add<Camera>();
+        main.AddComponent<Camera>();
+        main.AddComponent<MainCamera>();
+        if (game) main.AddComponent<AmplifyColorEffect>();
+        Camera background = Make("Background Camera").AddComponent<Camera>();
         background.backgroundColor = new Color(0.5f, 0.8f, 0.95f);
-        background.gameObject.Add<BackgroundCamera>();
+        background.gameObject.AddComponent<BackgroundCamera>();
         GameObject soundObject = Make("Sound");
-        soundObject.Add<AudioLowPassFilter>();
-        Sound sound = soundObject.Add<Sound>();
+        soundObject.AddComponent<AudioLowPassFilter>();
+        Sound sound = soundObject.AddComponent<Sound>();
         sound.ambienceClip = Clips("ambience", 1)[0];
         sound.rainClip = Clips("rain", 1)[0];
         sound.endLevelClip = Clips("end level", 1)[0];
@@ -86,7 +83,7 @@ public static class Scenes
 
     static SoundHolder Sounds()
     {
-        SoundHolder holder = Make("Sound Holder").Add<SoundHolder>();
+        SoundHolder holder = Make("Sound Holder").AddComponent<SoundHolder>();
         holder.clapping = Clips("clapping", 6);
         holder.stumpsHit = Clips("stumps hit", 5);
         holder.stumpsFall = Clips("stumps fall", 4);
@@ -99,14 +96,14 @@ public static class Scenes
     static ResultText Result()
     {
         TextMesh mesh = Text("RESULT", 0, 2.5f);
-        ResultText result = mesh.gameObject.Add<ResultText>();
+        ResultText result = mesh.gameObject.AddComponent<ResultText>();
         result.textMesh = mesh;
         return result;
     }
 
     static ScrollBackgroundColors Scroller(TextMesh title)
     {
-        ScrollBackgroundColors scroller = Make("Scroller").Add<ScrollBackgroundColors>();
+        ScrollBackgroundColors scroller = Make("Scroller").AddComponent<ScrollBackgroundColors>();
         scroller.titleColors = Colors(1, 0.6f, 0.3f);
         scroller.backgroundColors = Colors(0.2f, 0.5f, 0.8f);
         scroller.titleText = title;
@@ -116,12 +113,12 @@ public static class Scenes
     static void Join()
     {
         Cameras(false);
-        var join = Make("Join Controller").Add<JoinController>();
+        var join = Make("Join Controller").AddComponent<JoinController>();
         join.pitch1 = Make("Pitch 1", null, 0, -2).transform;
         join.pitch2 = Make("Pitch 2", null, 0, -2.5f).transform;
         join.camera = Camera.main;
         join.titleText = Text("CRICKET", 0, 3);
-        join.titleText.gameObject.Add<WobbleText>();
+        join.titleText.gameObject.AddComponent<WobbleText>();
         join.joinText = Text("HOLD YOUR KEY TO JOIN", 0, 3);
         join.youWantToText = Text("BOTH HOLD TO PLAY", 0, 3);
         join.scroller = Scroller(join.titleText);
@@ -133,11 +130,11 @@ public static class Scenes
     static Player JoinPlayer(int playerNum, float x, Material team1, Material team2)
     {
         GameObject go = Make("Player " + (playerNum + 1), null, x, 0, "Player");
-        go.Add<Rigidbody>();
-        Player player = go.Add<Player>();
+        go.AddComponent<Rigidbody>();
+        Player player = go.AddComponent<Player>();
         player.playerNum = playerNum;
         player.uniformRenderers = new[] { Wear(go, Mat("uniform")) };
-        UniformDresser dresser = go.Add<UniformDresser>();
+        UniformDresser dresser = go.AddComponent<UniformDresser>();
         dresser.team1Uniform = team1;
         dresser.team2Uniform = team2;
         return player;
@@ -146,14 +143,14 @@ public static class Scenes
     static void RandomRuns()
     {
         Cameras(true);
-        Camera.main.gameObject.Add<InterfaceCameraShake>();
-        GameController game = Make("Game Controller").Add<GameController>();
+        Camera.main.gameObject.AddComponent<InterfaceCameraShake>();
+        GameController game = Make("Game Controller").AddComponent<GameController>();
         SoundHolder sounds = Sounds();
-        SoundHolderBall ballSounds = Make("Ball Sounds").Add<SoundHolderBall>();
+        SoundHolderBall ballSounds = Make("Ball Sounds").AddComponent<SoundHolderBall>();
         ballSounds.batHitSounds = Clips("bat hit", 4);
         ballSounds.ballBounce = Clips("bounce", 4);
         ballSounds.bodyHitSounds = Clips("body hit", 4);
-        SoundHolderBat batSounds = Make("Bat Sounds").Add<SoundHolderBat>();
+        SoundHolderBat batSounds = Make("Bat Sounds").AddComponent<SoundHolderBat>();
         batSounds.batHitSounds = Clips("bat on bat", 2);
         batSounds.bodyHitSounds = Clips("bat on body", 2);
         batSounds.groundHitSounds = Clips("bat on ground", 2);
@@ -162,18 +159,18 @@ public static class Scenes
         GameObject prefabs = Make("Prefabs");
         prefabs.SetActive(false);
         GameObject stumps = Make("Stumps", prefabs.transform, 0, 0, "Stumps");
-        game.stumpsPrefab = stumps.Add<Stumps>();
+        game.stumpsPrefab = stumps.AddComponent<Stumps>();
         game.stumpsPrefab.soundHolder = sounds;
-        stumps.Add<Rigidbody>();
-        stumps.Add<Collider>();
+        stumps.AddComponent<Rigidbody>();
+        stumps.AddComponent<Collider>();
         Ball BallPrefab(string name)
         {
             GameObject go = Make(name, prefabs.transform, 0, 0, "Ball");
-            go.Add<Collider>();
-            Ball ball = go.Add<Ball>();
+            go.AddComponent<Collider>();
+            Ball ball = go.AddComponent<Ball>();
             ball.soundHolder = sounds;
             ball.soundHolderBall = ballSounds;
-            ball.fireBallTrail = go.Add<TrailRenderer>();
+            ball.fireBallTrail = go.AddComponent<TrailRenderer>();
             return ball;
         }
         game.cricketBall = BallPrefab("Cricket Ball");
@@ -189,12 +186,12 @@ public static class Scenes
         game.team1Uniform = Mat("team 1");
         game.team2Uniform = Mat("team 2");
         game.ballsLeftText = Text("BALLS", 0, 4);
-        game.ballsLeftText.gameObject.Add<BallsLeftDisplay>();
+        game.ballsLeftText.gameObject.AddComponent<BallsLeftDisplay>();
         game.leftSideText = Text("0", -6, 4);
-        game.leftShakeScore = game.leftSideText.gameObject.Add<ScoreText>();
+        game.leftShakeScore = game.leftSideText.gameObject.AddComponent<ScoreText>();
         game.rightSideText = Text("0", 6, 4);
-        game.rightShakeScore = game.rightSideText.gameObject.Add<ScoreText>();
-        game.rainEmmitter = Make("Rain").Add<ParticleEmitter>();
+        game.rightShakeScore = game.rightSideText.gameObject.AddComponent<ScoreText>();
+        game.rainEmmitter = Make("Rain").AddComponent<ParticleEmitter>();
         game.rainEmmitter.enabled = false;
         game.timeSlowedTexture = new Texture2D(1, 1) { name = "time slowed" };
         game.rainyTexture = new Texture2D(1, 1) { name = "rainy" };
@@ -205,55 +202,55 @@ public static class Scenes
         game.batsmanRight = Character<Batsman>("Batsman Right", 5, sounds, batSounds);
 
         Result();
-        DustEffects dust = Make("Dust").Add<DustEffects>();
-        dust.gameObject.Add<ParticleEmitter>();
+        DustEffects dust = Make("Dust").AddComponent<DustEffects>();
+        dust.gameObject.AddComponent<ParticleEmitter>();
         dust.color = new Color(0.8f, 0.7f, 0.5f);
-        Make("Fielder 1", null, 0, 3.5f).Add<Catcher>();
-        Make("Fielder 2", null, -7, 2).Add<Catcher>();
-        Make("Ground", null, 0, -1.5f, "Ground").Add<Collider>();
+        Make("Fielder 1", null, 0, 3.5f).AddComponent<Catcher>();
+        Make("Fielder 2", null, -7, 2).AddComponent<Catcher>();
+        Make("Ground", null, 0, -1.5f, "Ground").AddComponent<Collider>();
     }
 
     /// <summary>A ragdoll character: root, arm, head and neck, and a bat or the bowling hand.</summary>
-    public static T Character<T>(string name, float x, SoundHolder sounds, SoundHolderBat batSounds, bool sword = false) where T : Player
+    static T Character<T>(string name, float x, SoundHolder sounds, SoundHolderBat batSounds, bool sword = false) where T : Player
     {
         GameObject root = Make(name, null, x, 0, typeof(T) == typeof(Bowler) ? "Bowler" : "Batsman");
-        root.Add<Rigidbody>();
-        Collider rootCollider = root.Add<Collider>();
-        CharacterUpright upright = root.Add<CharacterUpright>();
-        T player = root.Add<T>();
+        root.AddComponent<Rigidbody>();
+        Collider rootCollider = root.AddComponent<Collider>();
+        CharacterUpright upright = root.AddComponent<CharacterUpright>();
+        T player = root.AddComponent<T>();
         player.playerNum = x < 0 ? 0 : 1;
         player.uniformRenderers = new[] { Wear(root, Mat("uniform")) };
 
         GameObject upperArm = Make("Upper Arm", root.transform, 0, 0.8f);
-        ConfigurableJoint upperArmJoint = upperArm.Add<ConfigurableJoint>();
+        ConfigurableJoint upperArmJoint = upperArm.AddComponent<ConfigurableJoint>();
         upperArmJoint.angularXDrive = new JointDrive { positionSpring = 150 };
         GameObject foreArm = Make("Fore Arm", upperArm.transform, 0, 0.5f);
-        ConfigurableJoint foreArmJoint = foreArm.Add<ConfigurableJoint>();
+        ConfigurableJoint foreArmJoint = foreArm.AddComponent<ConfigurableJoint>();
         foreArmJoint.angularXDrive = new JointDrive { positionSpring = 240 };
-        foreArm.Add<Collider>();
-        CharacterMaintainHeight maintainHeight = foreArm.Add<CharacterMaintainHeight>();
-        player.arms = new[] { upperArm.Add<Rigidbody>(), foreArm.Add<Rigidbody>() };
+        foreArm.AddComponent<Collider>();
+        CharacterMaintainHeight maintainHeight = foreArm.AddComponent<CharacterMaintainHeight>();
+        player.arms = new[] { upperArm.AddComponent<Rigidbody>(), foreArm.AddComponent<Rigidbody>() };
 
         GameObject head = Make("Head", root.transform, 0, 1.4f);
-        head.Add<Rigidbody>();
-        head.Add<Collider>();
-        HumanSkin skin = root.Add<HumanSkin>();
+        head.AddComponent<Rigidbody>();
+        head.AddComponent<Collider>();
+        HumanSkin skin = root.AddComponent<HumanSkin>();
         skin.skinRenderers = new[] { Wear(head, Mat("skin")) };
         skin.skinMaterials = new[] { Mat("skin light"), Mat("skin dark") };
-        BatsmanHead batsmanHead = head.Add<BatsmanHead>();
+        BatsmanHead batsmanHead = head.AddComponent<BatsmanHead>();
         batsmanHead.helmetObject = Make("Helmet", head.transform, 0, 0.2f);
         batsmanHead.headWithHelmet = Make("Head With Helmet", head.transform);
         batsmanHead.headWithoutHelmet = new[] { Make("Bare Head", head.transform) };
         batsmanHead.hairHolder = Make("Hair", head.transform);
         batsmanHead.uprightForce = upright;
-        CharacterHeadAche headAche = head.Add<CharacterHeadAche>();
+        CharacterHeadAche headAche = head.AddComponent<CharacterHeadAche>();
         headAche.noseBleed = Make("Nose Bleed", head.transform);
         headAche.noseBleed.SetActive(false);
         headAche.soundHolder = sounds;
         GameObject neck = Make("Neck", root.transform, 0, 1.1f);
-        neck.Add<Rigidbody>();
-        neck.Add<Collider>();
-        neck.Add<BodyPart>().disableUpright = upright;
+        neck.AddComponent<Rigidbody>();
+        neck.AddComponent<Collider>();
+        neck.AddComponent<BodyPart>().disableUpright = upright;
 
         if (player is Batsman batsman)
         {
@@ -265,16 +262,16 @@ public static class Scenes
             {
                 GameObject holder = Make(holderName, foreArm.transform);
                 GameObject held = Make(sword ? "Sword" : "Bat", holder.transform, 0, 0.5f, sword ? "Untagged" : "Bat");
-                held.Add<Rigidbody>();
-                held.Add<Collider>();
+                held.AddComponent<Rigidbody>();
+                held.AddComponent<Collider>();
                 if (sword)
                 {
-                    held.Add<Sword>();
+                    held.AddComponent<Sword>();
                     return holder;
                 }
-                held.Add<Bat>().soundHolder = batSounds;
-                held.Add<IgnoreCollider>().ignoreCollider = rootCollider;
-                held.Add<IgnoreChildColliders>().other = root.transform;
+                held.AddComponent<Bat>().soundHolder = batSounds;
+                held.AddComponent<IgnoreCollider>().ignoreCollider = rootCollider;
+                held.AddComponent<IgnoreChildColliders>().other = root.transform;
                 return holder;
             }
             batsman.armCricketHolder = Holder("Cricket Holder");
@@ -293,7 +290,7 @@ public static class Scenes
             bowler.umbrella = Make("Umbrella", root.transform, 0, 2).transform;
             bowler.umbrella.gameObject.SetActive(false);
             bowler.soundHolder = sounds;
-            foreArm.Add<IgnoreChildColliders>().other = root.transform;
+            foreArm.AddComponent<IgnoreChildColliders>().other = root.transform;
         }
         return player;
     }
@@ -302,7 +299,7 @@ public static class Scenes
     {
         Cameras(true);
         SoundHolder sounds = Sounds();
-        KnightController knights = Make("Knight Controller").Add<KnightController>();
+        KnightController knights = Make("Knight Controller").AddComponent<KnightController>();
         knights.scroller = Scroller(Text("ARISE", 0, 3));
         knights.captainLeft = Captain("Captain Left", -3, 0, sounds);
         knights.captainRight = Captain("Captain Right", 3, 1, sounds);
@@ -318,11 +315,11 @@ public static class Scenes
     static GameObject Captain(string name, float x, int playerIndex, SoundHolder sounds)
     {
         GameObject root = Make(name, null, x, 0, "Player");
-        root.Add<Rigidbody>();
-        root.Add<Collider>();
-        root.Add<CharacterUpright>();
+        root.AddComponent<Rigidbody>();
+        root.AddComponent<Collider>();
+        root.AddComponent<CharacterUpright>();
         Material clothes1 = Mat("clothes 1"), clothes2 = Mat("clothes 2"), skin = Mat("skin"), hair1 = Mat("hair 1"), hair2 = Mat("hair 2");
-        CharacterColours colours = root.Add<CharacterColours>();
+        CharacterColours colours = root.AddComponent<CharacterColours>();
         colours.playerIndex = playerIndex;
         colours.clothes1Materials = new[] { Mat("blue clothes 1"), Mat("orange clothes 1") };
         colours.clothes2Materials = new[] { Mat("blue clothes 2"), Mat("orange clothes 2") };
@@ -334,14 +331,14 @@ public static class Scenes
         colours.currentSkinMaterial = skin;
         colours.currentHair1Material = hair1;
         colours.currentHair2Material = hair2;
-        Knight knight = root.Add<Knight>();
+        Knight knight = root.AddComponent<Knight>();
         knight.soundHolder = sounds;
         Transform Limb(string limbName, float lx, float ly, Material material)
         {
             GameObject limb = Make(limbName, root.transform, lx, ly);
-            limb.Add<Rigidbody>();
-            limb.Add<ConfigurableJoint>();
-            limb.Add<Collider>();
+            limb.AddComponent<Rigidbody>();
+            limb.AddComponent<ConfigurableJoint>();
+            limb.AddComponent<Collider>();
             Wear(limb, material);
             return limb.transform;
         }

@@ -89,14 +89,17 @@ namespace UnityEngine
             foreach (MonoBehaviour m in scripts.Where(m => !m.awoken).ToList())
                 if (m.gameObject.activeInHierarchy) Wake(m);
             RunDestroys();
-            List<MonoBehaviour> waiting;
-            while ((waiting = scripts.Where(m => m.awoken && !m.started && m.enabled && m.gameObject.activeInHierarchy).ToList()).Count > 0)
-                foreach (MonoBehaviour m in waiting)
-                {
-                    if (m.started || m.destroyed || !m.enabled || !m.gameObject.activeInHierarchy) continue;
-                    m.started = true;
-                    Send(m, "Start");
-                }
+            // Scripts that a Start creates are started in the same frame.
+            for (bool startedAny = true; startedAny;)
+            {
+                startedAny = false;
+                foreach (MonoBehaviour m in scripts.ToList())
+                    if (m.awoken && !m.started && !m.destroyed && m.enabled && m.gameObject.activeInHierarchy)
+                    {
+                        m.started = startedAny = true;
+                        Send(m, "Start");
+                    }
+            }
         }
 
         internal static void Register(MonoBehaviour m)

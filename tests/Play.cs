@@ -14,15 +14,18 @@ static class Play
         GameController.SetWinningPointsCount(100);
         Random.InitState(seed);
         Scenes.Start("RandomRuns");
-        Find<GameController>().forceGameMode = mode;
-        Scenes.Run(0.1f);
-        return Find<GameController>();
+        return Bowled(mode);
     }
 
     /// <summary>The next ball in the same match, after a reload.</summary>
     public static GameController Next(int mode = -1)
     {
         World.Load(World.sceneName);
+        return Bowled(mode);
+    }
+
+    static GameController Bowled(int mode)
+    {
         Find<GameController>().forceGameMode = mode;
         Scenes.Run(0.1f);
         return Find<GameController>();
