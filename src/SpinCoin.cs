@@ -18,9 +18,10 @@ public class SpinCoin : MonoBehaviour {
 	void Update()
 	{
 			
-		// L or A tosses the coin again. Note that resultShown stays set.
+		// L or A tosses the coin again; the next rest shows its own face.
 		if(Input.GetKeyDown(KeyCode.L) || Input.GetKeyDown(KeyCode.A))
 		{
+		  resultShown = false;
 		  Debug.Log(" Add force ! ");	
 		  Rigidbody rb = GetComponent<Rigidbody>();
 		  rb.AddTorque(Random.onUnitSphere * spinAmount * 0.3f, ForceMode.VelocityChange);

@@ -6,10 +6,10 @@ using Xunit;
 public class OutOfSceneTests
 {
     [Theory]
-    [InlineData(-90, "HEADS")]
-    [InlineData(90, "TAILS")]
-    [InlineData(0, "RESULT")]
-    public void ACoinAtRestShowsItsFaceAndLTossesItAgain(float angle, string word)
+    [InlineData(-90, "HEADS", "TAILS")]
+    [InlineData(90, "TAILS", "HEADS")]
+    [InlineData(0, "RESULT", "RESULT")]
+    public void ACoinAtRestShowsItsFaceAndLTossesItAgain(float angle, string word, string otherWord)
     {
         Play.Match(14);
         GameObject coin = new GameObject("Coin");
@@ -23,6 +23,10 @@ public class OutOfSceneTests
         Assert.Equal(word, Play.Result);
         Scenes.Run(1 / 60f, KeyCode.L);
         Assert.True(body.velocity.y > 8);
+        body.velocity = body.angularVelocity = Vector3.zero;
+        coin.transform.rotation = Quaternion.Euler(-angle, 0, 0);
+        Scenes.Run(0.5f);
+        Assert.Equal(otherWord, Play.Result);
     }
 
     [Fact]
