@@ -41,7 +41,7 @@ public class Ball : MonoBehaviour
 
 	public SoundHolderBall soundHolderBall;
 
-	protected float slowBallTime;
+	protected float slowBallTime = 0.4f;
 
 	protected float rollingCounter;
 

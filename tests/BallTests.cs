@@ -75,6 +75,16 @@ public class BallTests
         Assert.False(GameController.BallIsAlreadyOutOfBounds());
         Scenes.Run(0.2f);
         Assert.True(GameController.BallIsAlreadyOutOfBounds());
+
+        GameController game = Play.Match(14);
+        game.ball.ReleaseBall(0);
+        game.ball.transform.position = new Vector3(0, -0.8f, 0);
+        Scenes.Run(1 / 60f);
+        Play.Hit(game.ball, game.batsman.armCricketHolder.GetComponentInChildren<Bat>(), 5);
+        Scenes.Run(0.3f);
+        Assert.False(GameController.BallIsAlreadyOutOfBounds());
+        Scenes.Run(0.2f);
+        Assert.True(GameController.BallIsAlreadyOutOfBounds());
     }
 
     [Fact]
