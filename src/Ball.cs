@@ -470,7 +470,7 @@ public class Ball : MonoBehaviour
 		if (collision.gameObject.CompareTag("Ground"))
 		{
 			// Rolling contact counts as one more bounce every 0.1 seconds.
-			rollingCounter += t;
+			rollingCounter += Time.fixedDeltaTime;
 			if (rollingCounter > 0.1f)
 			{
 				rollingCounter -= 0.1f;

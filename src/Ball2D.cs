@@ -565,7 +565,7 @@ public class Ball2D : MonoBehaviour
 		{
 			// Continuous rolling counts one bounce per 0.1 s of contact, so a rolling ball still
 			// ends up scoring or being wide.
-			rollingCounter+=t;
+			rollingCounter+=Time.fixedDeltaTime;
 			if(rollingCounter>0.1f)
 			{
 				
@@ -731,7 +731,7 @@ public class Ball2D : MonoBehaviour
 		
 		if(collision.gameObject.CompareTag("Ground"))
 		{
-			rollingCounter+=t;
+			rollingCounter+=Time.fixedDeltaTime;
 			if(rollingCounter>0.1f)
 			{
 				

@@ -48,6 +48,15 @@ public class BallTests
         Play.Hit(game.ball, Play.Ground, 5);
         Assert.Equal("WIDE", Play.Result);
         Assert.Equal(1, GameController.GetPoints(Play.Batting));
+
+        // Rolling: the engine sends a stay each physics step (0.005 s), several per frame.
+        game = Play.Next(14);
+        game.ball.ReleaseBall(0);
+        void Roll(int steps) { for (int i = 0; i < steps; i++) World.Collide(game.ball.gameObject, Play.Ground.gameObject, Vector3.zero, Vector3.zero, true); }
+        Roll(30);
+        Assert.False(GameController.IsAlreadyWide());
+        Roll(60);
+        Assert.Equal("WIDE", Play.Result);
     }
 
     [Theory]

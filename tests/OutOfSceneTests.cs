@@ -112,6 +112,12 @@ public class OutOfSceneTests
         World.Collide2D(ballObject, bat, new Vector2(20, 0), Vector3.zero);
         World.Collide2D(ballObject, Play.Ground.gameObject, new Vector2(0, 5), Vector3.zero);
         World.Collide2D(ballObject, Play.Ground.gameObject, new Vector2(0, 5), Vector3.zero);
+        // 0.13 s of rolling, a stay each physics step in 2D and 3D: one bounce more.
+        for (int i = 0; i < 13; i++)
+        {
+            World.Collide2D(ballObject, Play.Ground.gameObject, new Vector2(0, 0), Vector3.zero, true);
+            World.Collide(ballObject, Play.Ground.gameObject, Vector3.zero, Vector3.zero, true);
+        }
         ball.transform.position = new Vector3(9.5f * toward, 0, 0);
         Scenes.Run(1 / 60f);
         Assert.Equal("DOUBLE", Play.Result);
