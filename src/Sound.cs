@@ -108,10 +108,11 @@ public class Sound : MonoBehaviour
 		}
 		
 		// Priority is ceremony music, then rain, then ambience. A track restarts only when its
-		// clip differs or, for ceremony and ambience, when volume has dropped below 1.
+		// clip differs or, for ceremony and ambience, when volume has dropped below 1
+		// while the music is not fading.
 		if(KnightController.IsKnightingCeremony())
 		{
-			if(music.clip != endLevelClip || music.volume < 1)
+			if(music.clip != endLevelClip || (music.volume < 1 && !fadingMusic))
 			{			
 				music.clip = endLevelClip;
 				music.volume = 1.0f;
@@ -130,7 +131,7 @@ public class Sound : MonoBehaviour
 						music.Play();
 					}
 			}
-			else if(music.clip != ambienceClip || music.volume < 1)
+			else if(music.clip != ambienceClip || (music.volume < 1 && !fadingMusic))
 			{
 					music.clip = ambienceClip;
 					music.volume = 1.25f;

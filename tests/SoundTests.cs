@@ -60,6 +60,8 @@ public class SoundTests
         Sound.FadeMusic();
         Scenes.Run(0.1f);
         Assert.Equal(1.15f, sound.music.volume, 2);
+        Scenes.Run(0.3f);
+        Assert.Equal(0.85f, sound.music.volume, 2);
         AudioClip song = AudioClip.Create("song", 100, 1, 100, false);
         Sound.PlayMusic(song);
         Scenes.Run(1 / 60f);
