@@ -31,11 +31,12 @@ public class IgnoreChildColliders : MonoBehaviour
 				Physics.IgnoreCollision (me, parentColission);
 		}
 
-		//Ignore all Colliders in other hierarchy
+		//Ignore all Colliders in other hierarchy, other's own only if desired
 		var childColliders = other.GetComponentsInChildren<Collider> ();
 		foreach(var c in childColliders)
 		{
-			Physics.IgnoreCollision (me, c);
+			if(c.transform != other || alsoIgnoreParentCollider)
+				Physics.IgnoreCollision (me, c);
 		}
 	}
 
