@@ -47,9 +47,9 @@ public class BatsmanHead : MonoBehaviour{
                     directionalNormal.y = 0;
                 }
                 // The impulse is applied 2 units up in helmet space. It is 15% of the hit
-                // velocity, plus 2 along the head's -right, plus 4.5 up. A hit at (10,0,0) gives
-                // 1.5 along x before the other terms.
-                helmetRigidbody.AddForceAtPosition(collision.relativeVelocity * 0.15f + helmetKnockDirection * 2f + Vector3.up * 4.5f, helmetObject.transform.TransformPoint( Vector3.up * 2f), ForceMode.Impulse);
+                // velocity with no downward part, plus 2 along the head's -right, plus 4.5 up. A
+                // hit at (10,0,0) gives 1.5 along x before the other terms.
+                helmetRigidbody.AddForceAtPosition(directionalNormal * 0.15f + helmetKnockDirection * 2f + Vector3.up * 4.5f, helmetObject.transform.TransformPoint( Vector3.up * 2f), ForceMode.Impulse);
                 // The head is pushed by twice the relative velocity.
                 rigidbody.AddForce(collision.relativeVelocity * 2f, ForceMode.Impulse);
                 if(uprightForce != null){
