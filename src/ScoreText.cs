@@ -60,7 +60,7 @@ public class ScoreText : MonoBehaviour
 				transform.position = startPosition + new Vector3(x1 * shakeSize, x2 * shakeSize,0);
 				// Scale blends from startScale at shakeM = 0 toward 0.95–1.75 times it at shakeM =
 				// 1.
-				transform.localScale = startScale * (1 - shakeM + (1.35f + 0.4f * Mathf.Sin((shakeCounter1 + shakeCounter1) / 2)) * shakeM);
+				transform.localScale = startScale * (1 - shakeM + (1.35f + 0.4f * Mathf.Sin((shakeCounter1 + shakeCounter2) / 2)) * shakeM);
 			}
 		}
 	}
