@@ -180,9 +180,6 @@ public class Stumps : MonoBehaviour
                 if (Time.time - stumpsLastHitTime > 0.1f || collision.relativeVelocity.magnitude > stumpsLastHitMagnitude * 1.5f)
                 {
                     stumpsLastHitMagnitude = collision.relativeVelocity.magnitude;
-                    // Time is stored before the volume is chosen, so stumpsLastHitTime is nonzero
-                    // here and the 0.4 first-hit boost never applies in this block.
-                    stumpsLastHitTime = Time.time;
 
                     if (collision.relativeVelocity.magnitude > 22)
                     {
@@ -222,6 +219,7 @@ public class Stumps : MonoBehaviour
                         // no hit was recorded yet.
                         hasBeenHitSoftlyByBat = true;
                     }
+                    stumpsLastHitTime = Time.time;
                 }
             }
         }
