@@ -36,9 +36,8 @@ public class Batsman2D : Player2D
 	protected override void PressKey()
 	{
 		base.PressKey ();
-		rigidbody.AddTorque(Random.value*randomBounceTorque*2-randomBounceTorque,ForceMode2D.Force);
-		// With Force mode a single press only gives a small push for one physics step.
-		rigidbody.AddForce(new Vector2((firstPress?advanceForce*3:0)+alwaysAdvanceForce*3, bounceForce),ForceMode2D.Force);
+		rigidbody.AddTorque(Random.value*randomBounceTorque*2-randomBounceTorque,ForceMode2D.Impulse);
+		rigidbody.AddForce(new Vector2((firstPress?advanceForce*3:0)+alwaysAdvanceForce*3, bounceForce),ForceMode2D.Impulse);
 		firstPress=false;
 	}
 	

@@ -18,16 +18,15 @@ public class Bowler2D : Player2D{
         ballDummyRenderer.enabled = false;
     }
     /// <summary>
-    /// Torque is uniform in [-randomBounceTorque, randomBounceTorque). ForceMode2D.Force spreads it
-    /// over one physics step.
+    /// Torque is uniform in [-randomBounceTorque, randomBounceTorque), given at once as an impulse.
     /// </summary>
     protected override void PressKey()
     {
         base.PressKey();
         // Add some randomness to bounce
-        rigidbody.AddTorque(Random.value * randomBounceTorque * 2f - randomBounceTorque, ForceMode2D.Force);
+        rigidbody.AddTorque(Random.value * randomBounceTorque * 2f - randomBounceTorque, ForceMode2D.Impulse);
         // Add a bounce
-        rigidbody.AddForce(new Vector2(0f,bounceForce), ForceMode2D.Force);
+        rigidbody.AddForce(new Vector2(0f,bounceForce), ForceMode2D.Impulse);
     }
     protected override void ReleaseKey()
     {

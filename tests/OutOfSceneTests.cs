@@ -96,7 +96,7 @@ public class OutOfSceneTests
         Scenes.Run(0.1f);
         Assert.False(hand.enabled);
         Scenes.Run(1 / 60f, KeyCode.X);
-        Assert.Equal(0.05f, bowlerBody.velocity.y, 3);
+        Assert.Equal(10f, bowlerBody.velocity.y, 3);
         Scenes.Run(0.2f, KeyCode.X);
         Assert.True(bowler.armTransform.localEulerAngles.z > 0);
         Scenes.Run(1 / 60f);
