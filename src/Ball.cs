@@ -52,7 +52,7 @@ public class Ball : MonoBehaviour
 	private void Awake()
 	{
 		fireBallTrail.enabled = false;
-		base.gameObject.layer = LayerMask.NameToLayer("Arms");
+		gameObject.layer = LayerMask.NameToLayer("Arms");
 	}
 
 	private void LateUpdate()
@@ -60,14 +60,14 @@ public class Ball : MonoBehaviour
 		t = Time.deltaTime;
 		if (!GameController.BallIsAlreadyOutOfBounds() && !GameController.IsBowledOrCaughtOutAlready())
 		{
-			Vector3 vector = Camera.main.WorldToScreenPoint(base.transform.position);
+			Vector3 screenPos = Camera.main.WorldToScreenPoint(transform.position);
 			// Balls leaving through the lower 60% of the screen are scored by the ground-level
 			// table.
-			if (vector.y < (float)Screen.height * 0.6f)
+			if (screenPos.y < Screen.height * 0.6f)
 			{
 				// The 2% margin means the ball must fully leave: with width 1000, x must exceed
 				// 1020.
-				if (vector.x > (float)Screen.width * 1.02f)
+				if (screenPos.x > Screen.width * 1.02f)
 				{
 					// Leaving past the far side before any bat contact is a wide in reversed play;
 					// the mirrored check handles the other side.
@@ -86,7 +86,7 @@ public class Ball : MonoBehaviour
 						CalculateLowerSideScore();
 					}
 				}
-				else if (vector.x < (float)(-Screen.width) * 0.02f)
+				else if (screenPos.x < -Screen.width * 0.02f)
 				{
 					if (!GameController.IsReversed() && !hasHitBat)
 					{
@@ -105,7 +105,7 @@ public class Ball : MonoBehaviour
 					}
 				}
 			}
-			else if (vector.x > (float)Screen.width * 1.02f)
+			else if (screenPos.x > Screen.width * 1.02f)
 			{
 				if (GameController.IsReversed() && !hasHitBat)
 				{
@@ -122,7 +122,7 @@ public class Ball : MonoBehaviour
 					CalculateSideScore();
 				}
 			}
-			else if (vector.x < (float)(-Screen.width) * 0.02f)
+			else if (screenPos.x < -Screen.width * 0.02f)
 			{
 				if (!GameController.IsReversed() && !hasHitBat)
 				{
@@ -139,7 +139,7 @@ public class Ball : MonoBehaviour
 					CalculateSideScore();
 				}
 			}
-			else if ((vector.y > (float)Screen.height * 1.06f && base.transform.parent == null && (hasHitBat || rigidbody.velocity.y > 12.5f)) || vector.y > (float)Screen.height * 1.33f)
+			else if ((screenPos.y > Screen.height * 1.06f && transform.parent == null && (hasHitBat || rigidbody.velocity.y > 12.5f)) || screenPos.y > Screen.height * 1.33f)
 			{
 				if (hasHitBat)
 				{
@@ -163,22 +163,22 @@ public class Ball : MonoBehaviour
 					Sound.GetInstance().PlaySoundEffect(soundHolder.disappointed, 0.15f);
 				}
 				GameController.BallOutOfBounds();
-				base.transform.position += Vector3.up * 100f;
+				transform.position += Vector3.up * 100f;
 			}
 		}
 		if (hasHitBat)
 		{
-			if (Catcher.TryCatch(base.transform, ballExtraCatchSize))
+			if (Catcher.TryCatch(transform, ballExtraCatchSize))
 			{
 				// Disabling stops LateUpdate, so no boundary scoring follows a catch.
-				base.enabled = false;
+				enabled = false;
 				Debug.Log("CAATCHEER! ");
 				// A catch after any bounce is not out; it only ends the ball.
 				if (grounBouncesAfterBat <= 0)
 				{
 					Debug.Log("OUT! ");
 					GameController.CaughtOut();
-					Sound.GetInstance().PlaySoundEffect(soundHolder.clapping[4 + UnityEngine.Random.Range(0, 2)], 0.8f );
+					Sound.GetInstance().PlaySoundEffect(soundHolder.clapping[4 + Random.Range(0, 2)], 0.8f );
                     ResultText.ShowResult("OUT");
                     GameController.SetBackgroundRed();
 				}
@@ -188,12 +188,12 @@ public class Ball : MonoBehaviour
                 }
 				if (rigidbody != null)
 				{
-					Object.Destroy(rigidbody);
+					Destroy(rigidbody);
 				}
 			}
 			// The ball must stay slow on the ground for a continuous 0.4 seconds before it is
 			// ended; any faster frame resets the timer.
-			if (!GameController.BallIsAlreadyOutOfBounds() && currentSpeed.magnitude < slowSpeedTreshold && base.transform.position.y <= groundHeight)
+			if (!GameController.BallIsAlreadyOutOfBounds() && currentSpeed.magnitude < slowSpeedTreshold && transform.position.y <= groundHeight)
 			{
 				slowBallTime -= t;
 				if (slowBallTime <= 0f)
@@ -225,8 +225,8 @@ public class Ball : MonoBehaviour
 	{
 		// Velocity comes from position change, not the rigidbody, so it also tracks the ball while
 		// held; ReleaseBall launches with this value.
-		currentSpeed = new Vector2((base.transform.position.x - lastPosition.x) / Time.fixedDeltaTime, (base.transform.position.y - lastPosition.y) / Time.fixedDeltaTime);
-		lastPosition = base.transform.position;
+		currentSpeed = new Vector2((transform.position.x - lastPosition.x) / Time.fixedDeltaTime, (transform.position.y - lastPosition.y) / Time.fixedDeltaTime);
+		lastPosition = transform.position;
 	}
 
 	private void CalculateLowerSideScore()
@@ -308,8 +308,8 @@ public class Ball : MonoBehaviour
 
 	public void ReleaseBall(float spinAmount)
 	{
-		base.transform.parent = null;
-		rigidbody = base.gameObject.AddComponent<Rigidbody>();
+		transform.parent = null;
+		rigidbody = gameObject.AddComponent<Rigidbody>();
 		rigidbody.velocity = currentSpeed;
 		rigidbody.angularVelocity = new Vector3(0f, 0f, spinAmount);
 		rigidbody.mass = mass;
@@ -317,13 +317,13 @@ public class Ball : MonoBehaviour
 		// Motion stays in the XY plane and spin only about Z.
 		rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
 		rigidbody.drag = drag;
-		base.gameObject.layer = LayerMask.NameToLayer("Ball");
+		gameObject.layer = LayerMask.NameToLayer("Ball");
 	}
 
 	private void OnCollisionEnter(Collision collision)
 	{
 		// While held, the ball ignores collisions.
-		if (base.transform.parent != null)
+		if (transform.parent != null)
 		{
 			return;
 		}
@@ -334,8 +334,8 @@ public class Ball : MonoBehaviour
             {
                 // Clamped to below 1 so the index never reaches the array length; at 22.5 with
                 // four sounds the index is 1.
-                float value = Mathf.Clamp01(collision.relativeVelocity.magnitude / 45f) * 0.999f;
-                Sound.GetInstance().PlaySoundEffectAt(soundHolderBall.bodyHitSounds[(int)(value * (float)soundHolderBall.bodyHitSounds.Length)], 0.04f + value * 0.35f * soundHolderBall.bodyHitSoundsM, 1f + Random.value * 0.1f + 0.1f * value, collision.contacts[0].point);
+                float intensity = Mathf.Clamp01(collision.relativeVelocity.magnitude / 45f) * 0.999f;
+                Sound.GetInstance().PlaySoundEffectAt(soundHolderBall.bodyHitSounds[(int)(intensity * soundHolderBall.bodyHitSounds.Length)], 0.04f + intensity * 0.35f * soundHolderBall.bodyHitSoundsM, 1f + Random.value * 0.1f + 0.1f * intensity, collision.contacts[0].point);
             }
         }
         // Contact with the batsman plays a sound but changes no state.
@@ -345,7 +345,7 @@ public class Ball : MonoBehaviour
         }
         if (collision.gameObject.CompareTag("Bowler"))
 		{
-			base.gameObject.layer = LayerMask.NameToLayer("BallFree");
+			gameObject.layer = LayerMask.NameToLayer("BallFree");
         }
 
         else if (collision.gameObject.CompareTag("Bat"))
@@ -353,21 +353,20 @@ public class Ball : MonoBehaviour
             // The layer changes on the first bat hit only.
             if (!hasHitBat)
             {
-                base.gameObject.layer = LayerMask.NameToLayer("BallHit");
+                gameObject.layer = LayerMask.NameToLayer("BallHit");
             }
             hasHitBatTime = Time.time;
             hasHitBat = true;
             lastBounceGround = false;
             lastBounceBat = true;
             float magnitude = collision.relativeVelocity.magnitude;
-            Vector3 position = collision.contacts[0].point;
-            Vector3 position_ = new Vector3(position.x, collision.contacts[0].point.y, base.transform.position.z);
+            Vector3 collisionPoint = new Vector3(collision.contacts[0].point.x, collision.contacts[0].point.y, transform.position.z);
             // Dust is limited to once per 0.2 seconds, and every bat hit restarts that window.
             if (Time.time - lastDustTime > 0.2f)
             {
                 // Particle count is a fifth of impact speed, held between 3 and 20: speed 30 gives
                 // 6.
-                DustEffects.CreateDust(position_, 0.05f, (int)Mathf.Clamp(magnitude * 0.2f, 3f, 20f), magnitude * 0.34f, -collision.relativeVelocity * 0.34f);
+                DustEffects.CreateDust(collisionPoint, 0.05f, (int)Mathf.Clamp(magnitude * 0.2f, 3f, 20f), magnitude * 0.34f, -collision.relativeVelocity * 0.34f);
             }
             lastDustTime = Time.time;
             InterfaceCameraShake.Shake(magnitude * 0.1f, 1f, 1f, 1f);
@@ -378,17 +377,17 @@ public class Ball : MonoBehaviour
             else if (magnitude > 16f)
             {
                 Sound.GetInstance().PlaySoundEffect(soundHolderBall.batHitSounds[2], 0.8f * soundHolderBall.batHitSoundsM);
-                DustEffects.CreateDust(position_, 0.05f, 10, 4f, -collision.relativeVelocity * 0.2f);
+                DustEffects.CreateDust(collisionPoint, 0.05f, 10, 4f, -collision.relativeVelocity * 0.2f);
             }
             else if (magnitude > 8f)
             {
                 Sound.GetInstance().PlaySoundEffect(soundHolderBall.batHitSounds[1], 0.5f * soundHolderBall.batHitSoundsM);
-                DustEffects.CreateDust(position_, 0.05f, 7, 3.5f, -collision.relativeVelocity * 0.2f);
+                DustEffects.CreateDust(collisionPoint, 0.05f, 7, 3.5f, -collision.relativeVelocity * 0.2f);
             }
             else
             {
                 Sound.GetInstance().PlaySoundEffect(soundHolderBall.batHitSounds[0], 0.3f * soundHolderBall.batHitSoundsM);
-                DustEffects.CreateDust(position_, 0.05f, 4, 3f, -collision.relativeVelocity * 0.2f);
+                DustEffects.CreateDust(collisionPoint, 0.05f, 4, 3f, -collision.relativeVelocity * 0.2f);
             }
             if (fireBallTrail.enabled)
             {
@@ -429,11 +428,10 @@ public class Ball : MonoBehaviour
 				grounBouncesAfterBat++;
 			}
 			float magnitude = collision.relativeVelocity.magnitude;
-			Vector3 position = collision.contacts[0].point;
-			Vector3 position_2 = new Vector3(position.x, collision.contacts[0].point.y, base.transform.position.z);
+			Vector3 collisionPoint = new Vector3(collision.contacts[0].point.x, collision.contacts[0].point.y, transform.position.z);
 			if (Time.time - lastDustTime > 0.2f)
 			{
-				DustEffects.CreateDust(position_2, 0.05f, (int)Mathf.Clamp(magnitude * 0.2f, 3f, 20f), magnitude * 0.34f, Vector3.up * 0.3f * magnitude);
+				DustEffects.CreateDust(collisionPoint, 0.05f, (int)Mathf.Clamp(magnitude * 0.2f, 3f, 20f), magnitude * 0.34f, Vector3.up * 0.3f * magnitude);
 			}
 			// Each sound branch returns, so a ground contact is never also handled as a stumps
 			// hit.
