@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class Bat : MonoBehaviour
@@ -27,9 +26,6 @@ public class Bat : MonoBehaviour
 		if (Time.time - lastHitTime > 0.1f)
 		{
 			lastHitTime = Time.time;
-			float bodyIntensity;
-			float groundIntensity;
-			float batIntensity;
 			if (collision.gameObject.CompareTag("Bowler") || collision.gameObject.CompareTag("Batsman"))
 			{
 				if (canKnockHumans)
@@ -38,25 +34,25 @@ public class Bat : MonoBehaviour
 				}
 				// Speeds of 30 or more give 0.999, so the index stays below Length; speed 15 with
 				// four clips gives index 1.
-				bodyIntensity = Mathf.Clamp01(collision.relativeVelocity.magnitude / 30f) * 0.999f;
-				Sound.GetInstance().PlaySoundEffectAt(soundHolder.bodyHitSounds[(int)(bodyIntensity * (float)soundHolder.bodyHitSounds.Length)], 0.04f + bodyIntensity * 0.15f, 0.9f + UnityEngine.Random.value * 0.3f, collision.contacts[0].point);
+				float bodyIntensity = Mathf.Clamp01(collision.relativeVelocity.magnitude / 30f) * 0.999f;
+				Sound.GetInstance().PlaySoundEffectAt(soundHolder.bodyHitSounds[(int)(bodyIntensity * soundHolder.bodyHitSounds.Length)], 0.04f + bodyIntensity * 0.15f, 0.9f + Random.value * 0.3f, collision.contacts[0].point);
 			}
 			else if (collision.gameObject.CompareTag("Ground"))
 			{
-				groundIntensity = Mathf.Clamp01(collision.relativeVelocity.magnitude / 30f) * 0.999f;
-				Sound.GetInstance().PlaySoundEffectAt(soundHolder.groundHitSounds[(int)(groundIntensity * (float)soundHolder.groundHitSounds.Length)], 0.06f + groundIntensity * 0.45f, 0.9f + UnityEngine.Random.value * 0.22f, collision.contacts[0].point);
+				float groundIntensity = Mathf.Clamp01(collision.relativeVelocity.magnitude / 30f) * 0.999f;
+				Sound.GetInstance().PlaySoundEffectAt(soundHolder.groundHitSounds[(int)(groundIntensity * soundHolder.groundHitSounds.Length)], 0.06f + groundIntensity * 0.45f, 0.9f + Random.value * 0.22f, collision.contacts[0].point);
 			}
 			else if (collision.gameObject.CompareTag("Bat"))
 			{
-				batIntensity = Mathf.Clamp01(collision.relativeVelocity.magnitude / 30f) * 0.999f;
+				float batIntensity = Mathf.Clamp01(collision.relativeVelocity.magnitude / 30f) * 0.999f;
 				if (!GameController.IsRaining())
 				{
-					Sound.GetInstance().PlaySoundEffectAt(soundHolder.batHitSounds[(int)(batIntensity * (float)soundHolder.batHitSounds.Length)], 0.05f + batIntensity * 0.35f, 0.9f + UnityEngine.Random.value * 0.25f, collision.contacts[0].point);
+					Sound.GetInstance().PlaySoundEffectAt(soundHolder.batHitSounds[(int)(batIntensity * soundHolder.batHitSounds.Length)], 0.05f + batIntensity * 0.35f, 0.9f + Random.value * 0.25f, collision.contacts[0].point);
 				}
 				else
 				{
 					// Rain swaps in umbrella clips with the same volume and pitch scaling.
-					Sound.GetInstance().PlaySoundEffectAt(soundHolder.umbrellaHitSounds[(int)(batIntensity * (float)soundHolder.umbrellaHitSounds.Length)], 0.05f + batIntensity * 0.35f, 0.9f + UnityEngine.Random.value * 0.25f, collision.contacts[0].point);
+					Sound.GetInstance().PlaySoundEffectAt(soundHolder.umbrellaHitSounds[(int)(batIntensity * soundHolder.umbrellaHitSounds.Length)], 0.05f + batIntensity * 0.35f, 0.9f + Random.value * 0.25f, collision.contacts[0].point);
 				}
 			}
 		}
