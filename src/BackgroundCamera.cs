@@ -25,7 +25,7 @@ public class BackgroundCamera : MonoBehaviour
 
 	public static void SetBackgroundColor(Color color)
 	{
-		if (!(instance != null))
+		if (instance == null)
 		{
 			return;
 		}
